@@ -139,7 +139,7 @@ public class DataManager
     {
         switch (type)
         {
-            case StoreItemType.BaiBaoXiang:
+            case StoreItemType.BaoXiang:
                 return GetSavedInt(Key_Store_Baibaoxiang);
             case StoreItemType.CiTie:
                 return GetSavedInt(Key_Store_CiTie);
@@ -156,7 +156,7 @@ public class DataManager
     {
         switch (type)
         {
-            case StoreItemType.BaiBaoXiang:
+            case StoreItemType.BaoXiang:
                 SaveValue_int(Key_Store_Baibaoxiang,level);
                 break;
             case StoreItemType.CiTie:

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public delegate void delegate_MenuEvent(object obj);
+public delegate void delegate_MenuEvent(MenuEvent obj);
 /// <summary>
 /// Moves this object to the pointer's world position each frame and raises ClickEvent with its
 /// state.

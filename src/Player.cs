@@ -16,6 +16,7 @@ public class Player : MonoBehaviour {
 	public static bool PlayerHitCoin=false;
 	public static bool CiTieAction=false;
 	public static Coin CoinPlayerHit=null;
+	public delegate void delegate_FallDown();
 	public event delegate_FallDown Event_FallDown;
 	
 	public Beginner BeginnerIns;

@@ -957,8 +957,8 @@ public class SystemControl : MonoBehaviour
 
 		AndroidPlugin.logEventData("UserAction_ClickShop", "ShowShopForm");
 
-        Store shop = StoreUI.GetComponent<Store>();
-        shop.Reset();
+        StoreControl shop = StoreUI.GetComponent<StoreControl>();
+        shop.reset();
 
     }
 

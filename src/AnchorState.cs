@@ -1,0 +1,9 @@
+public enum AnchorState
+{
+	None,
+	LeftTop,
+	RightTop,
+	LeftBottom,
+	RightBottom,
+	MiddleTop
+}

@@ -1,0 +1,10 @@
+public delegate void MoveToStartAim();
+
+public enum CameraState
+{
+	Normal,
+	Start,
+	MoveToAim,
+	LookAt,
+	Follow
+}

@@ -1,0 +1,5 @@
+public enum CoinState
+{
+	Normal,
+	Eating
+}

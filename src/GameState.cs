@@ -1,0 +1,18 @@
+public enum GameState
+{
+	Menu,
+	MenuEndShowLight,
+	PrepareRun,
+	Normal,
+	Pause,
+	Waiting,
+	ShowSucessAnim,
+	GameFail,
+	QueryRevive,
+	QueryBuyDrag,
+	QueryGotoStore,
+	ActivateGame,
+	Gift,
+	GameLevel,
+	Beginner
+}

@@ -1,0 +1,8 @@
+public enum GestureDirection
+{
+	None,
+	Left,
+	Right,
+	Up,
+	Down
+}

@@ -1,0 +1,7 @@
+public enum MenuEventState
+{
+	None,
+	Down,
+	Move,
+	Up
+}

@@ -1,0 +1,5 @@
+public enum PlayerLocationAlign
+{
+	Left,
+	Right
+}

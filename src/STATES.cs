@@ -1,0 +1,5 @@
+public enum STATES
+{
+	OFF = 0,
+	ON = 1
+}

@@ -1,0 +1,8 @@
+public enum SlideDirction
+{
+	None,
+	Left,
+	Right,
+	Up,
+	Down
+}

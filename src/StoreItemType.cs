@@ -1,0 +1,7 @@
+public enum StoreItemType
+{
+	BaoXiang,
+	CiTie,
+	HongJinBi,
+	XueLiang
+}

@@ -1,0 +1,28 @@
+using Xunit;
+
+public class StoreTests
+{
+	[Fact]
+	public void BuyingAChestLevelSavesALevelThatIsReadBack()
+	{
+		Fresh.Start();
+		DataManager data = DataManager.GetInstance();
+		data.AddToTatalGoldCount(1000);
+
+		Assert.True(StoreManager.GetInstance().BuyLevel(StoreItemType.BaoXiang, 1));
+
+		Assert.Equal(1000 - AppConfigs.Store_Pays_BaiBaoXiang[0], data.GetTotalGoldCount());
+		Assert.Equal(1, data.GetStoreLevel(StoreItemType.BaoXiang));
+		int probability, count;
+		StoreManager.GetInstance().GetBaoXiangInfo(out probability, out count);
+		Assert.Equal(AppConfigs.Store_BaoXiangCount[1], count);
+	}
+
+	[Fact]
+	public void TooLittleGoldBuysNothing()
+	{
+		Fresh.Start();
+		Assert.False(StoreManager.GetInstance().BuyLevel(StoreItemType.CiTie, 1));
+		Assert.Equal(0, DataManager.GetInstance().GetStoreLevel(StoreItemType.CiTie));
+	}
+}
