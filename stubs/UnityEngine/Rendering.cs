@@ -214,9 +214,11 @@ namespace UnityEngine
 		/// <summary>The clip playing now, or null.</summary>
 		public AnimationState Current { get { return isPlaying ? current : null; } }
 		public bool Play() { return current != null && Play(current.name); }
+		/// <summary>Starts the clip, unless it is playing already.</summary>
 		public bool Play(string name)
 		{
-			if (current != null && current.name != name) current.enabled = false;
+			if (IsPlaying(name)) return true;
+			if (current != null) current.enabled = false;
 			current = this[name];
 			current.time = 0;
 			current.enabled = true;

@@ -123,7 +123,8 @@ namespace UnityEngine
 		public static AsyncOperation LoadLevelAsync(string name)
 		{
 			if (!Engine.HasScene(name)) throw new ArgumentException("Scene '" + name + "' is not registered");
-			Engine.Loading = new AsyncOperation { scene = name };
+			// A second request for the scene being loaded is the same load.
+			if (Engine.Loading == null || Engine.Loading.scene != name) Engine.Loading = new AsyncOperation { scene = name };
 			return Engine.Loading;
 		}
 
