@@ -171,6 +171,11 @@ public static class Scenes
 		Add<MeshFilter>(Obj("RunNumbers", hud, 0, 0, 0, "RUNNUMBERS"));
 		Add<MeshFilter>(Obj("CoinNumbers", hud, 0, 0, 0, "COINNUMBERS"));
 		Add<GestureTriger>(Obj("GestureTriger"));
+		GameObject fps = Obj("FPS", hud);
+		Add<FPS>(fps).GuiText = Add<GUIText>(fps);
+		GameObject count = Obj("ObjectsCount", hud);
+		Add<GUIText>(count);
+		Add<GameObjectsCount>(count);
 
 		// Catchers.
 		sys.CatcherLeft = Catcher("CatcherLeft", sys, player, PlayerLocationAlign.Left);
