@@ -82,7 +82,7 @@ public class MapUpdate : MonoBehaviour {
 		SystemControl sc = Player.SystemControlCmp;
 		Vector3 move = Player.transform.position - lastPosition;
 		move.y = 0;
-		if (sc.BeginCalculateMeter && sc.CurrentState == GameState.Normal) {
+		if (sc.BeginCalculateMeter && (sc.CurrentState == GameState.Normal || sc.CurrentState == GameState.Beginner)) {
 			meters += move.magnitude;
 		}
 		lastPosition = Player.transform.position;
@@ -201,7 +201,7 @@ public class MapUpdate : MonoBehaviour {
 				}
 			}
 			kind = kinds[Random.Range(0, kinds.Count)];
-			roadsLeft = Random.Range(3, 6);
+			roadsLeft = Random.Range(1, 4);
 			Opt_Straight[] transitions = (Opt_Straight[])Get("Transition_" + from + "To" + kind);
 			if (transitions != null && transitions.Length > 0) {
 				LayStraight(transitions[Random.Range(0, transitions.Length)]);

@@ -1,5 +1,6 @@
 // The host's commands: what a person's hand and the phone do to the game, and what is shown.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -95,6 +96,25 @@ public class Host
 		Step();
 	}
 
+	/// <summary>The triggers on the road ahead of the runner, nearest first, with their distance:
+	/// what a player sees coming.</summary>
+	public List<KeyValuePair<string, float>> Ahead(float range = 40)
+	{
+		Transform p = SystemControl.Instance.Trans_Player;
+		var seen = new List<KeyValuePair<string, float>>();
+		foreach (Collider c in UnityEngine.Object.FindSceneObjectsOfType(typeof(Collider)))
+		{
+			if (!c.isTrigger || !c.enabled || !c.gameObject.activeInHierarchy || c.tag == "Untagged" || c.tag == "WATER") continue;
+			Bounds b = c.bounds;
+			Vector3 d = b.center - p.position;
+			float along = Vector3.Dot(d, p.forward), depth = Mathf.Abs(Vector3.Dot(b.extents, p.forward));
+			float side = Mathf.Abs(Vector3.Dot(d, p.right)) - Mathf.Abs(Vector3.Dot(b.extents, p.right));
+			if (along + depth > 0 && along - depth < range && side < 0.5f)
+				seen.Add(new KeyValuePair<string, float>(c.tag, Mathf.Max(0, along - depth)));
+		}
+		return seen.OrderBy(k => k.Value).ToList();
+	}
+
 	public string State()
 	{
 		SystemControl sys = SystemControl.Instance;
@@ -105,9 +125,9 @@ public class Host
 			"QueryBuyDragUI", "MoneyTipForm", "MoneyTipForm_DirectBuy", "ActiveGameForm", "QueryGotoStore", "GameTip_NewGamerEnd", "GameTip_NewRecord", "Logo" };
 		string shown = string.Join(" ", forms.Where(f => Engine.Objects.Any(o => o.name == f && o.activeInHierarchy)));
 		return string.Format(CultureInfo.InvariantCulture,
-			"scene: {0}\nstate: {1}\nmetres: {2}\nrun gold: {3}\ntotal gold: {4}\nhearts: {5}\nitems: {6}\nbest distance: {7}\ngame level: {8}\nrunner: {9} heading {10:F0}{11}\nshown: {12}",
+			"scene: {0}\nstate: {1}\nmetres: {2}\nrun gold: {3}\ntotal gold: {4}\nhearts: {5}\nitems: {6}\nbest distance: {7}\ngame level: {8}\nrunner: {9} heading {10:F0}{11}\nahead: {13}\nshown: {12}",
 			Engine.SceneName, sys.CurrentState, sys.Statics3dIns.CurrentMeter, sys.Statics3dIns.CurrentGoldCount, data.GetTotalGoldCount(),
 			p.GetComponent<Player>().BloodNum, data.GetCurrentDragCount(), data.GetMaxRecord(), data.GetGameLevel(), p.position, p.eulerAngles.y,
-			p.gameObject.activeInHierarchy ? "" : " (hidden)", shown);
+			p.gameObject.activeInHierarchy ? "" : " (hidden)", shown, string.Join(", ", Ahead().Select(k => k.Key + " " + k.Value.ToString("F0", CultureInfo.InvariantCulture) + " m")));
 	}
 }

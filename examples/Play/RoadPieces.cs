@@ -29,14 +29,15 @@ public static class RoadPieces
 	static GameObject Floor(string name) { return Piece(name, new Vector3(0, -0.5f, 0), FloorSize, null, false); }
 	static GameObject Low(string name, string tag) { return Piece(name, new Vector3(0, 0.4f, 0), new Vector3(4, 0.8f, 0.6f), tag, true); }
 	static GameObject High(string name, string tag) { return Piece(name, new Vector3(0, 2.1f, 0), new Vector3(4, 1.8f, 0.6f), tag, true); }
-	static GameObject Gap(string name, string tag) { return Piece(name, new Vector3(0, -1.5f, 0), new Vector3(4, 1, 10), tag, true); }
+	static GameObject Gap(string name, string tag) { return Piece(name, new Vector3(0, -1.5f, 0), new Vector3(4, 1, 4), tag, true); }
 
 	/// <summary>A junction: a 4 by 4 floor, and a DIRECTION trigger over it and the last 8 m of
 	/// the road before it, the window in which a swipe turns.</summary>
 	static GameObject Turn(string name)
 	{
-		GameObject go = Piece(name, new Vector3(0, 1.5f, -3), new Vector3(4, 3, 10), null, true);
-		go.transform.GetChild(0).gameObject.tag = "DIRECTION";
+		// The trigger's object stands on the junction's centre: that is the turn position.
+		GameObject go = Piece(name, Vector3.zero, new Vector3(4, 3, 10), "DIRECTION", true);
+		go.transform.GetChild(0).GetComponent<BoxCollider>().center = new Vector3(0, 1.5f, -3);
 		BoxCollider floor = Scenes.Obj(name + "Floor", go).AddComponent<BoxCollider>();
 		floor.center = new Vector3(0, -0.5f, 0);
 		floor.size = new Vector3(4, 1, 4);
@@ -110,7 +111,7 @@ public static class RoadPieces
 			sc.isTrigger = true;
 		}
 		// The jump and the slide each have their obstacle right after the stretch that shows them.
-		Piece("BeginnerBar", new Vector3(0, 0.4f, 22), new Vector3(4, 0.8f, 0.6f), "SMALLBARRIER", true).transform.parent = b.BeginnerRoads[2].transform;
-		Piece("BeginnerBeam", new Vector3(0, 2.1f, 22), new Vector3(4, 1.8f, 0.6f), "SMALLBARRIER", true).transform.parent = b.BeginnerRoads[3].transform;
+		Piece("BeginnerBar", new Vector3(0, 0.4f, 19), new Vector3(4, 0.8f, 0.6f), "SMALLBARRIER", true).transform.parent = b.BeginnerRoads[2].transform;
+		Piece("BeginnerBeam", new Vector3(0, 2.1f, 19), new Vector3(4, 1.8f, 0.6f), "SMALLBARRIER", true).transform.parent = b.BeginnerRoads[3].transform;
 	}
 }

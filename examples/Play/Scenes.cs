@@ -146,6 +146,21 @@ public static class Scenes
 		hearts.hearts = p.hearts = Many("Heart", 10, hearts.gameObject);
 		p.heartsControl = hearts;
 		Add<PlayerShadow>(Obj("PlayerShadow", player));
+		// The far and fore layers and the speed lines, seen through the main camera.
+		FarScence far = Add<FarScence>(Obj("FarScence", mainCam));
+		far.PlayerControlIns = control;
+		far.transfarscence = Obj("FarPlane", far.gameObject, 0, 0, 60).transform;
+		Fore fore = Add<Fore>(Obj("Fore", mainCam, 0, 0, 2));
+		fore.MainCamera = mainCam.GetComponent<Camera>();
+		fore.PlayerControlIns = control;
+		fore.SystemControlIns = sys;
+		fore.transfarscence = fore.transform;
+		RunLine lines = Add<RunLine>(Obj("RunLine", mainCam, 0, 0, 3));
+		lines.SystemControlCmp = sys;
+		lines.mainCamera = mainCam.GetComponent<Camera>();
+		lines.Line1 = Obj("Line1", lines.gameObject);
+		lines.Line2 = Obj("Line2", lines.gameObject);
+		lines.Line3 = Obj("Line3", lines.gameObject);
 		GameObject fire = Obj("Fire", null, 3, 0, 40);
 		Add<ParticleEmitter>(fire);
 		Add<Fire>(fire).Player = p;
@@ -359,6 +374,7 @@ public static class Scenes
 		c.SystemControlIns = sys;
 		c.GO_Player = player;
 		c.CurrentAlign = align;
+		c.disX = 1;
 		c.GO_Model = Obj(name + "Model", go);
 		Animated(c.GO_Model);
 		return go;
