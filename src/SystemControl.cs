@@ -998,6 +998,10 @@ public class SystemControl : MonoBehaviour
 	{
 		 SetCurrentState(GameState.Menu, 0);
 		 HideUIGo(GiftUI);
+		 for (int i = 0; i < btns.Length; i++)
+		 {
+			 btns[i].SetActiveRecursively(true);
+		 }
 	}
 
     public void ShowLevelUI()
@@ -1021,7 +1025,7 @@ public class SystemControl : MonoBehaviour
         {
             btns[i].SetActiveRecursively(true);
         }
-        levelsBtn.SetActiveRecursively(false);
+        item.SetActiveRecursively(false);
     }
 
 

@@ -209,7 +209,8 @@ public static class Scenes
 		levelsBtn.Stars = Toggles("LevelStar", 5, sys.levelsBtn);
 		levelsBtn.levels = Toggles("LevelBadge", 5, sys.levelsBtn);
 		sys.btns = Many("MenuBtn", 3, menuGo);
-		sys.item = Obj("MenuItem", menuGo);
+		sys.item = Obj("LevelsItem", foreCam);
+		sys.item.active = false;
 
 		// Forms.
 		sys.GameUI = hud;
@@ -338,6 +339,7 @@ public static class Scenes
 	{
 		PauseMenu pm = Add<PauseMenu>(go);
 		pm.PlayerIns = p;
+		pm.Info = p.StatisticsGameObject.GetComponent<Statistics3d>();
 		pm.ScoreStartPosition = Obj("ScoreStart", go, -1, 1);
 		pm.DistanceStartPosition = Obj("DistanceStart", go, -1, 0);
 		pm.GoldStartPosition = Obj("GoldStart", go, -1, -1);
