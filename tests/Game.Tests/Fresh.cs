@@ -25,6 +25,8 @@ static class Fresh
 		foreach (Type t in new[] { typeof(DataManager), typeof(StoreManager), typeof(Pool), typeof(Gesture), typeof(SystemControl), typeof(Statistics3d), typeof(MusicManager) })
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 				if (f.FieldType == t) f.SetValue(null, null);
+		typeof(SystemControl).GetField("InitState", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, GameState.Menu);
+		Player.CiTieAction = Player.PlayerHitCoin = false;
 	}
 
 	/// <summary>Loads a scene of the example; unless `beginner`, the tutorial counts as done.</summary>
