@@ -32,11 +32,12 @@ public static class RoadPieces
 	static GameObject Gap(string name, string tag) { return Piece(name, new Vector3(0, -1.5f, 0), new Vector3(4, 1, 10), tag, true); }
 
 	/// <summary>A junction: a 4 by 4 floor, and a DIRECTION trigger over it and the last 8 m of
-	/// the road before it, the window in which a swipe turns.</summary>
+	/// the road before it, the window in which a swipe turns; the trigger's object stands at the
+	/// junction's centre, the turn point the runner takes from it.</summary>
 	static GameObject Turn(string name)
 	{
-		GameObject go = Piece(name, new Vector3(0, 1.5f, -3), new Vector3(4, 3, 10), null, true);
-		go.transform.GetChild(0).gameObject.tag = "DIRECTION";
+		GameObject go = Piece(name, Vector3.zero, new Vector3(4, 3, 10), "DIRECTION", true);
+		go.transform.GetChild(0).GetComponent<BoxCollider>().center = new Vector3(0, 1.5f, -3);
 		BoxCollider floor = Scenes.Obj(name + "Floor", go).AddComponent<BoxCollider>();
 		floor.center = new Vector3(0, -0.5f, 0);
 		floor.size = new Vector3(4, 1, 4);

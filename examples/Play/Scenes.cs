@@ -377,10 +377,25 @@ public static class Scenes
 			typeof(StoreControl).GetField(row + "Levels").SetValue(store, Toggles(row + "Level", 5, r));
 			typeof(StoreControl).GetField(row + "Tip").SetValue(store, Toggles(row + "Tip", 1, r, 6)[0]);
 			typeof(StoreControl).GetField(row + "NumberShowIns").SetValue(store, Numbers(Obj(row + "Price", r), digits));
-			UIStateToggleBtn btn = Toggles(row + "Btn", 1, r)[0];
+			UIStateToggleBtn btn = Add<UIStateToggleBtn>(Obj(row + "Btn", r));
 			btn.scriptWithMethodToInvoke = store;
 			btn.methodToInvoke = "Buy" + row;
 			typeof(StoreControl).GetField(row + "Btn").SetValue(store, btn);
+		}
+		// The rows that take their own presses (StoreItem), in a list.
+		UIScrollList list = Add<UIScrollList>(Obj("StoreList", go));
+		foreach (StoreItemType type in Enum.GetValues(typeof(StoreItemType)))
+		{
+			GameObject r = Obj("StoreItem" + type, list.gameObject);
+			Add<UIStateToggleBtn>(r);
+			StoreItem item = Add<StoreItem>(r);
+			item.AndroidPlugin = android;
+			item.CurrentItemType = type;
+			item.ListContainer = list;
+			item.CurrentItem = Add<UIListItem>(r);
+			item.Tip = Toggles(r.name + "Tip", 1, r, 6)[0];
+			item.Levels = Toggles(r.name + "Level", 5, r);
+			item.NumberShowIns = Numbers(Obj(r.name + "Price", r), digits);
 		}
 		return go;
 	}
