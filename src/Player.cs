@@ -58,6 +58,7 @@ public class Player : MonoBehaviour {
 	public void Restart()
 	{
 		CoinCount = 0;
+		DifficultyCurrentLevel = 0;
 		TurnPosition = Vector3.zero;
 		ClearState();
 		enableDirection = false;
@@ -528,6 +529,8 @@ public class Player : MonoBehaviour {
 			{
 				if(SystemControlCmp.CurrentState == GameState.QueryRevive)
 					return;
+				
+				SystemControlCmp.GameFailRushIntoSea(BloodNum);
 
 				LostHP(Player.DieHP , "GF_MUQIAODUANCEN");
 			}

@@ -875,9 +875,10 @@ public class SystemControl : MonoBehaviour
         if (CurrentState != GameState.GameFail)
         {
         	Player p = GetClsPlayer();
-        	// A blood value below -100 is read as falling into the sea, and the heart count saved
-        	// by GameFailRushIntoSea is reported with it.
-        	if(p.BloodNum < - 100)
+        	// Only an instant-death hazard (Player.DieHP) leaves the blood value below zero. That is
+        	// read as falling into the sea, and the heart count saved by GameFailRushIntoSea is
+        	// reported with it.
+        	if(p.BloodNum < 0)
         	{
 				AndroidPlugin.logEventData("DieReason", "Sea_" + remainHeart.ToString());
         	}

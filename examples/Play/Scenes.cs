@@ -141,7 +141,7 @@ public static class Scenes
 		p.GoldStarAnim = Obj("GoldStarAnim", player);
 		Add<ParticleEmitter>(p.GoldStarAnim);
 		p.shuyeParticleEmitter = Obj("ShuYe", player);
-		GameObject hud = Obj("GameUI", foreCam);
+		GameObject hud = Obj("GameUI", foreCam, 0, 0, 10);
 		HeartsControl hearts = Add<HeartsControl>(Obj("Hearts", hud));
 		hearts.hearts = p.hearts = Many("Heart", 10, hearts.gameObject);
 		p.heartsControl = hearts;
@@ -338,6 +338,7 @@ public static class Scenes
 	{
 		PauseMenu pm = Add<PauseMenu>(go);
 		pm.PlayerIns = p;
+		pm.Info = p.StatisticsGameObject.GetComponent<Statistics3d>();
 		pm.ScoreStartPosition = Obj("ScoreStart", go, -1, 1);
 		pm.DistanceStartPosition = Obj("DistanceStart", go, -1, 0);
 		pm.GoldStartPosition = Obj("GoldStart", go, -1, -1);
