@@ -141,7 +141,7 @@ public static class Scenes
 		p.GoldStarAnim = Obj("GoldStarAnim", player);
 		Add<ParticleEmitter>(p.GoldStarAnim);
 		p.shuyeParticleEmitter = Obj("ShuYe", player);
-		GameObject hud = Obj("GameUI", foreCam);
+		GameObject hud = Obj("GameUI", foreCam, 0, 0, 10);
 		HeartsControl hearts = Add<HeartsControl>(Obj("Hearts", hud));
 		hearts.hearts = p.hearts = Many("Heart", 10, hearts.gameObject);
 		p.heartsControl = hearts;
