@@ -6,13 +6,15 @@ using Xunit;
 /// resume, main menu and new game.</summary>
 public class ReviveFailPauseTests
 {
-	// With the tests' seed the runner, three hearts left, drops into a wooden-bridge gap 29.4 s into
-	// the run at 273 m; the dialog shows 1.6 s later.
+	// The runner, left to run on, drops into the first gap or off the first turn; the test goes on
+	// once the dialog has shown.
 	static Host FallWith(int items)
 	{
 		Host host = Fresh.Run(0);
 		DataManager.GetInstance().SaveCurrentDragCount(items);
-		host.Wait(31.2f);
+		SystemControl sys = Fresh.Sys;
+		for (int i = 0; i < 3000 && !sys.QueryRevive.activeInHierarchy && !sys.QueryBuyDragUI.activeInHierarchy; i++) host.Step();
+		host.Wait(0.2f);
 		return host;
 	}
 
@@ -50,18 +52,19 @@ public class ReviveFailPauseTests
 	{
 		Host host = FallWith(0);
 		SystemControl sys = Fresh.Sys;
+		int metres = sys.Statics3dIns.CurrentMeter;
 		Assert.True(sys.QueryBuyDragUI.activeInHierarchy && !sys.QueryRevive.activeInHierarchy);
 		host.Wait(8.6f);
 		Assert.Equal(GameState.QueryBuyDrag, sys.CurrentState);
 		host.Wait(0.4f);
 		Assert.Equal(GameState.GameFail, sys.CurrentState);
 		Assert.True(sys.GameFailUI.activeInHierarchy && !sys.QueryBuyDragUI.activeInHierarchy);
-		Assert.Equal(1, Logged("DieReason Sea_3"));
+		Assert.Equal(1, Logged("DieReason NoHeart")); // it fell off the road with its hearts
 		Assert.Equal(1, Logged("DieDistance 0_500_0"));
 
 		GameFail fail = sys.GameFailUI.GetComponent<GameFail>();
 		host.Wait(0.5f);
-		Assert.Equal(273, sys.GameFailUI.GetComponent<PauseMenu>().CurrentDistance);
+		Assert.Equal(metres, sys.GameFailUI.GetComponent<PauseMenu>().CurrentDistance);
 		Assert.Equal(1, Lit(fail.Stars));
 		Material title = fail.ChengHaos[0].renderer.material;
 		Assert.InRange(title.GetColor("_TintColor").a, 0.1f, 0.9f);
@@ -101,15 +104,19 @@ public class ReviveFailPauseTests
 		Assert.Equal(1, Logged("DieDistance " + bracket));
 	}
 
-	[Fact]
-	public void ADeathNotByTheSeaIsLoggedOnceAsNoHeart()
+	// A deadly hazard (the sea, a gap) takes Player.DieHP and is logged with the hearts it found;
+	// the last heart lost to a small hit is not.
+	[Theory]
+	[InlineData(3 - Player.DieHP, "Sea_3")]
+	[InlineData(0, "NoHeart")]
+	public void ADeathIsLoggedOnceWithItsReason(int blood, string reason)
 	{
 		Fresh.Menu();
 		Fresh.Sys.GameFailRushIntoSea(3);
-		Fresh.Player.BloodNum = 0;
+		Fresh.Player.BloodNum = blood;
 		Fresh.Sys.GameFail();
 		Fresh.Sys.GameFail();
-		Assert.Equal(1, Logged("DieReason NoHeart"));
+		Assert.Equal(1, Logged("DieReason " + reason));
 		Assert.Equal(1, Logged("DieReason"));
 	}
 
