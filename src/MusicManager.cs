@@ -63,8 +63,13 @@ public class MusicManager : MonoBehaviour {
 		PlayEffect(DaoShu);
 	}
 	
+	/// <summary>
+	/// The countdown's last beep ends a pause, so music paused by PauseBackgroudMusic goes on.
+	/// </summary>
 	public void PlayDaoShuLast() {
 		PlayEffect(DaoShuLast);
+		if (!MusicSource.isPlaying)
+			MusicSource.Play();
 	}
 	
 	/// <summary>

@@ -402,7 +402,7 @@ public class SystemControl : MonoBehaviour
                     {
                         // Fog thickens by 0.01 per second up to 0.05. From the menu value 0.02
                         // this takes about 3 s.
-                        RenderSettings.fogDensity += Time.smoothDeltaTime / 10;
+                        RenderSettings.fogDensity += Time.smoothDeltaTime / 100;
                         if (RenderSettings.fogDensity > 0.05f)
                         {
                             RenderSettings.fogDensity = 0.05f;

@@ -71,6 +71,11 @@ public static class Scenes
 
 	static Animation Animated(GameObject go) { return Add<Animation>(go); }
 
+	static Texture2D[] Textures(int count)
+	{
+		return Enumerable.Range(0, count).Select(i => new Texture2D(1, 1) { name = "Frame" + i }).ToArray();
+	}
+
 	// ---- Loading ----
 
 	static void Loading()
@@ -82,6 +87,9 @@ public static class Scenes
 		ctrl.GO_PlayerModel = Obj("LoadingModel", ui);
 		Animated(ctrl.GO_PlayerModel);
 		ctrl.ProgressBar = Add<UIProgressBar>(Obj("ProgressBar", ui));
+		Add<LoadingAnim>(Obj("LoadingSpinner", ui));
+		GameObject tips = Obj("LoadingTips", ui);
+		Add<TipManager>(tips).Tips = Many("LoadingTip", 3, tips);
 
 		GameObject stage = Obj("LoadingStage");
 		NewLoadingCtrl show = Add<NewLoadingCtrl>(stage);
@@ -110,9 +118,12 @@ public static class Scenes
 		sys.MusicManagerIns = music;
 		sys.AndroidPlugin = android;
 
-		// Cameras: the main camera follows the run; the fore camera looks at the 3D menu.
+		// Cameras: the main camera follows the run; the fore camera looks at the 3D menu, below the
+		// world at the height the tips and the help expect (y -1000).
 		GameObject mainCam = Camera("MainCamera", 0, 6.87f, 17.6f, 180, 8.3f);
-		GameObject foreCam = Camera("ForeCamera", 0, 100, -10);
+		GameObject foreCam = Camera("ForeCamera", 0, -1000, -10);
+		RenderSettings.fog = true;
+		RenderSettings.fogDensity = 0.02f;
 		SmartCamera smart = Add<SmartCamera>(mainCam);
 		sys.NormalCamera = smart;
 		sys.SeeSucessAnimCamera = Camera("SucessCamera", 0, 10, -10).GetComponent<Camera>();
@@ -142,7 +153,11 @@ public static class Scenes
 		Add<ParticleEmitter>(p.GoldStarAnim);
 		p.shuyeParticleEmitter = Obj("ShuYe", player);
 		GameObject hud = Obj("GameUI", foreCam);
-		HeartsControl hearts = Add<HeartsControl>(Obj("Hearts", hud));
+		HeartsControl hearts = Add<HeartsControl>(Obj("Hearts", hud, 0, 0, 10));
+		Anchor anchor = Add<Anchor>(hearts.gameObject);
+		anchor.MainCamera = foreCam.GetComponent<Camera>();
+		anchor.CurrentAnchor = AnchorState.LeftTop;
+		Add<CatcherWarning>(Obj("CatcherWarning", hud, 0, 0, 10));
 		hearts.hearts = p.hearts = Many("Heart", 10, hearts.gameObject);
 		p.heartsControl = hearts;
 		Add<PlayerShadow>(Obj("PlayerShadow", player));
@@ -188,6 +203,17 @@ public static class Scenes
 		Animated(menu.JuanZhuBackLight);
 		menu.StoreIcon = Obj("StoreIcon", menuGo);
 		menu.StoreIconNumber = Many("StoreIconNumber", 4, menu.StoreIcon);
+		JuanZhu scroll = Add<JuanZhu>(Obj("JuanZhu", menuGo));
+		scroll.JuanZhus = Textures(4);
+		scroll.JuanZhuInterval = 0.1f;
+		ImageAnim hint = Add<ImageAnim>(Obj("MenuHint", menuGo));
+		hint.Images = Textures(3);
+		hint.FrameInterval = 0.1f;
+		hint.AnimInterval = 2;
+		LightEffect pulse = Add<LightEffect>(Obj("MenuLight", menuGo));
+		pulse.light = Add<Light>(pulse.gameObject);
+		pulse.interval = 3;
+		pulse.maxIntensity = 2;
 		sys.Menu = menu;
 		Button3D("BTNSTART", menuGo, 0, -1, menu, sys);
 		Button3D("BTNPAUSE", hud, 3.5f, 2, menu, sys);
@@ -204,6 +230,9 @@ public static class Scenes
 		events.music = music;
 		events.JuanZhuBackLight = menu.JuanZhuBackLight;
 		events.btnStart = Add<UIButton>(Obj("EzBtnStart", menuGo));
+		GameObject fore = Obj("JuanZhuFore", events.btnStart.gameObject);
+		Add<PackedSprite>(fore);
+		Add<ez_btnJuanZhuForeAnimCtrl>(fore).AnimInterval = 3;
 		sys.levelsBtn = Obj("LevelsBtn", menuGo);
 		LevelsBtnControl levelsBtn = Add<LevelsBtnControl>(sys.levelsBtn);
 		levelsBtn.Stars = Toggles("LevelStar", 5, sys.levelsBtn);
@@ -216,6 +245,9 @@ public static class Scenes
 		sys.HelpUI = Form("HelpUI", foreCam);
 		ez_Help help = Add<ez_Help>(sys.HelpUI);
 		help.Version = Add<TextMesh>(Obj("Version", sys.HelpUI));
+		help.Version.font = new Font();
+		Add<Color_3DText>(help.Version.gameObject).FontColor = Color.yellow;
+		Add<HelpVersion>(sys.HelpUI);
 		help.HD3D = Add<TextMesh>(Obj("HD3D", sys.HelpUI));
 		sys.GamePauseUI = Form("GamePauseUI", foreCam);
 		PauseMenu(sys.GamePauseUI, p);
@@ -251,17 +283,18 @@ public static class Scenes
 		good.LookAtCamera = foreCam.GetComponent<Camera>();
 		good.goodTip = Obj("GoodTipImage", sys.GameTip_DoGood);
 		sys.GameTipAnim = Add<ParticleSystem>(Obj("GameTipAnim", foreCam));
+		Add<GameTipAnim>(sys.GameTipAnim.gameObject).PS = sys.GameTipAnim;
 		sys.PauseNumbers = Digits("CountdownDigits", 10);
 		sys.DaoShu = Many("DaoShu", 3, Obj("DaoShuRoot", foreCam, 0, 0, 8));
 		sys.waitingLight = Obj("WaitingLight", foreCam);
 		sys.GameObjectGoldAnim = Obj("GoldAnim", foreCam);
 		sys.CiTieEffectAnim = Obj("CiTieEffectAnim", player);
 		Add<CiTieAnim>(sys.CiTieEffectAnim);
-		sys.Fogs = new FogMesh[0];
+		sys.Fogs = new[] { Add<FogMesh>(Obj("Fog", aim, 0, -5, 60)) };
 
 		// The world: water, the start area, the road builder and its pieces.
 		GameObject waterPrefab = Box("WaterTile", null, Vector3.zero, new Vector3(60, 1, 60), "WATER");
-		Obj("WaterSurface", waterPrefab);
+		Add<WaterUVAnim>(Obj("WaterSurface", waterPrefab));
 		waterPrefab.active = false;
 		GameObject water = Obj("WaterManager");
 		WaterManager wm = Add<WaterManager>(water);
@@ -330,6 +363,7 @@ public static class Scenes
 		GameObject go = Form(name, cam);
 		GameTip tip = Add<GameTip>(go);
 		tip.LookAtCamera = cam.GetComponent<Camera>();
+		tip.steptime = 2;
 		tip.Particles = Obj(name + "Particles", go);
 		return go;
 	}
@@ -338,6 +372,7 @@ public static class Scenes
 	{
 		PauseMenu pm = Add<PauseMenu>(go);
 		pm.PlayerIns = p;
+		pm.Info = p.StatisticsGameObject.GetComponent<Statistics3d>();
 		pm.ScoreStartPosition = Obj("ScoreStart", go, -1, 1);
 		pm.DistanceStartPosition = Obj("DistanceStart", go, -1, 0);
 		pm.GoldStartPosition = Obj("GoldStart", go, -1, -1);

@@ -168,14 +168,17 @@ namespace UnityEngine
 		public bool loop;
 		public float volume = 1;
 		public bool mute;
-		public bool isPlaying { get; private set; }
+		bool playing;
+		float startedAt;
+		/// <summary>Until stopped or paused, and for a clip not looping, until it has played its length.</summary>
+		public bool isPlaying { get { return playing && clip != null && (loop || Time.realtimeSinceStartup - startedAt < clip.length); } }
 		/// <summary>The clips played, latest last, for the host and the tests to hear.</summary>
 		public readonly List<AudioClip> Played = new List<AudioClip>();
-		public void Play() { isPlaying = clip != null; if (clip != null) Played.Add(clip); }
-		public void Pause() { isPlaying = false; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { playing = clip != null; startedAt = Time.realtimeSinceStartup; if (clip != null) Played.Add(clip); }
+		public void Pause() { playing = false; }
+		public void Stop() { playing = false; }
 		public void PlayOneShot(AudioClip clip) { if (clip != null) Played.Add(clip); }
-		internal override void OnCloned() { isPlaying = false; }
+		internal override void OnCloned() { playing = false; }
 	}
 
 	public enum WrapMode { Default = 0, Once = 1, Loop = 2, ClampForever = 8 }
