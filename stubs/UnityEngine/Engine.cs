@@ -38,11 +38,12 @@ namespace UnityEngine
 			foreach (GameObject go in Objects.ToArray()) if (go.transform.parent == null) Activate(go);
 		}
 
-		/// <summary>Forgets everything: objects, scenes, time, input and the load in progress.</summary>
+		/// <summary>Forgets everything: objects, scenes, time, input, errors and the load in progress.</summary>
 		public static void Reset()
 		{
 			Objects.Clear();
 			PendingDestroy.Clear();
+			Errors.Clear();
 			scenes.Clear();
 			Loading = null;
 			Running = true;
