@@ -109,7 +109,7 @@ public class Host
 			Vector3 d = b.center - p.position;
 			float along = Vector3.Dot(d, p.forward), depth = Mathf.Abs(Vector3.Dot(b.extents, p.forward));
 			float side = Mathf.Abs(Vector3.Dot(d, p.right)) - Mathf.Abs(Vector3.Dot(b.extents, p.right));
-			if (along + depth > 0 && along - depth < range && side < 0.5f)
+			if (along + depth > 0 && along - depth < range && side < 0.5f && Mathf.Abs(d.y) < 5)
 				seen.Add(new KeyValuePair<string, float>(c.tag, Mathf.Max(0, along - depth)));
 		}
 		return seen.OrderBy(k => k.Value).ToList();

@@ -230,7 +230,7 @@ namespace UnityEngine
 					if (f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
 					object v = f.GetValue(from);
 					if (v is Object && map.ContainsKey((Object)v)) v = map[(Object)v];
-					else if (v != null && v.GetType().IsClass && v.GetType().IsSerializable && !(v is string) && !(v is Array))
+					else if (v != null && v.GetType().IsClass && v.GetType().IsDefined(typeof(SerializableAttribute), false) && !(v is string) && !(v is Array))
 						v = memberwiseClone.Invoke(v, null); // a nested settings class is copied, not shared
 					else if (v is Array)
 					{
