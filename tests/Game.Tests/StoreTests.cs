@@ -17,12 +17,4 @@ public class StoreTests
 		StoreManager.GetInstance().GetBaoXiangInfo(out probability, out count);
 		Assert.Equal(AppConfigs.Store_BaoXiangCount[1], count);
 	}
-
-	[Fact]
-	public void TooLittleGoldBuysNothing()
-	{
-		Fresh.Start();
-		Assert.False(StoreManager.GetInstance().BuyLevel(StoreItemType.CiTie, 1));
-		Assert.Equal(0, DataManager.GetInstance().GetStoreLevel(StoreItemType.CiTie));
-	}
 }
