@@ -311,9 +311,6 @@ namespace UnityEngine
 		{
 			invokes.Add(new Engine.Timer { method = methodName, due = Time.time + time, rate = repeatRate });
 		}
-		public void CancelInvoke() { invokes.Clear(); }
-		public void CancelInvoke(string methodName) { invokes.RemoveAll(t => t.method == methodName); }
-		public bool IsInvoking(string methodName) { return invokes.Any(t => t.method == methodName); }
 
 		/// <summary>Runs the routine to its first yield now, then on from frame to frame.</summary>
 		public Coroutine StartCoroutine(IEnumerator routine)
@@ -328,8 +325,5 @@ namespace UnityEngine
 			MethodInfo m = Engine.Find(GetType(), methodName);
 			return StartCoroutine((IEnumerator)m.Invoke(this, null));
 		}
-		public void StopAllCoroutines() { routines.Clear(); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 }

@@ -227,7 +227,6 @@ namespace UnityEngine
 			current.enabled = true;
 			return true;
 		}
-		public void CrossFade(string name) { Play(name); }
 		public void Stop() { if (current != null) current.enabled = false; }
 
 		internal void Advance(float dt)
