@@ -63,16 +63,17 @@ public class Pool {
 	}
 	
 	/// <summary>
-	/// Frees every object given out; those already destroyed are forgotten.
+	/// Destroys the objects waiting free and forgets them; the objects in use stay as they are.
 	/// </summary>
 	public void Clean() {
-		foreach (KeyValuePair<GameObject, string> pair in usedObjects) {
-			if (pair.Key) {
-				pair.Key.SetActiveRecursively(false);
-				AddFree(pair.Value, pair.Key);
+		foreach (List<GameObject> list in freeObjects.Values) {
+			foreach (GameObject go in list) {
+				if (go) {
+					Object.Destroy(go);
+				}
 			}
 		}
-		usedObjects.Clear();
+		freeObjects.Clear();
 	}
 	
 	private void AddFree(string key, GameObject go) {

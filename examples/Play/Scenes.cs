@@ -316,7 +316,7 @@ public static class Scenes
 		WaterManager wm = Add<WaterManager>(water);
 		wm.WaterPrefab = waterPrefab;
 		wm.WaterWidth_X = wm.WaterWidth_Z = 60;
-		wm.WaterY = -5;
+		wm.WaterY = -3;
 		wm.LineCount = wm.ColumnCount = 3;
 		wm.Center = player.transform;
 		wm.WaterFloor = Obj("WaterFloor", water);

@@ -59,7 +59,7 @@ public class ReviveFailPauseTests
 		host.Wait(0.4f);
 		Assert.Equal(GameState.GameFail, sys.CurrentState);
 		Assert.True(sys.GameFailUI.activeInHierarchy && !sys.QueryBuyDragUI.activeInHierarchy);
-		Assert.Equal(1, Logged("DieReason NoHeart")); // it fell off the road with its hearts
+		Assert.Equal(1, Logged("DieReason Sea_5")); // it fell into the water with its hearts
 		Assert.Equal(1, Logged("DieDistance 0_500_0"));
 
 		GameFail fail = sys.GameFailUI.GetComponent<GameFail>();

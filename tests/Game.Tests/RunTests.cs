@@ -114,14 +114,24 @@ public class RunTests
 		Assert.True(Fresh.Sys.Statics3dIns.CurrentGoldCount > gold);
 	}
 
+	// The water is there on the first run and, after the menu, on the next: a missed turn lands in it.
 	[Fact]
-	public void MissingATurnFallsAndAsksToRevive()
+	public void MissingATurnFallsIntoTheWaterAndAsksToRevive()
 	{
 		Host host = Fresh.Run(3);
-		RunToTurn(host);
-		host.Wait(3);
-		Assert.Equal(GameState.QueryRevive, Fresh.Sys.CurrentState);
-		Assert.Contains("QueryRevive", host.State());
+		for (int run = 0; run < 2; run++)
+		{
+			RunToTurn(host);
+			host.Wait(3);
+			Assert.Equal(GameState.QueryRevive, Fresh.Sys.CurrentState);
+			Assert.Contains("QueryRevive", host.State());
+			Assert.True(Fresh.Player.BloodNum <= 0);
+			host.Press("BtnEvents", "GameFail");
+			host.Press("BtnEvents", "PauseReturnMainmenu");
+			host.Tap("BTNSTART");
+			host.Wait(3);
+		}
+		Assert.Equal(2, Fresh.Log.ToString().Split('\n').Count(l => l.StartsWith("android: logTalkingData DieReason Sea_5")));
 	}
 
 	[Theory]
