@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 public class Host
@@ -45,6 +46,7 @@ public class Host
 			case "tilt": Input.acceleration = new Vector3(F(a[1]), 0, 0); Step(); break;
 			case "key": Input.PressKey(a[1] == "menu" ? KeyCode.Menu : KeyCode.Escape); Step(); break;
 			case "press": Press(a[1], a[2]); break;
+			case "coins": GameObject.Find("AndroidPlugins").SendMessage("AddCoins", a[1]); Step(); break;
 			case "pause": Engine.Broadcast("OnApplicationPause", true); Step(); break;
 			case "focus": Engine.Broadcast("OnApplicationFocus", false); Step(); break;
 			case "state": output.WriteLine(State()); break;
@@ -87,11 +89,20 @@ public class Host
 		Step();
 	}
 
-	/// <summary>What an EZ GUI button does when pressed: sends its method to its target object.</summary>
+	/// <summary>What an EZ GUI button of the scene does when pressed: a method of the form buttons'
+	/// handler, Press on a button, toggle or store row, or the gift form's own. Nothing else is sent.</summary>
 	public void Press(string objectName, string method)
 	{
 		GameObject go = Engine.Objects.Where(o => o.name == objectName).OrderBy(o => o.activeInHierarchy ? 0 : 1).FirstOrDefault();
 		if (go == null) throw new ArgumentException("no object " + objectName);
+		bool sent = go.GetComponent<ez_btnEvents>() != null && typeof(ez_btnEvents).GetMethod(method, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly) != null
+			|| method == "Press" && (go.GetComponent<UIButton>() != null || go.GetComponent<UIStateToggleBtn>() != null)
+			|| go.GetComponent<SystemControl>() != null && (method == "ShowGiftUI" || method == "CloseGiftUI");
+		if (!sent)
+		{
+			output.WriteLine("error: no button of the scene sends " + method + " to " + objectName);
+			return;
+		}
 		go.SendMessage(method);
 		Step();
 	}

@@ -136,7 +136,7 @@ public class RecordGiftBridgeTests
 		Assert.Equal(new[] { "android: getBonusCoins", "android: startQQWeb 1", "android: startQQWeb 2", "android: queryQuitGame", "android: getMNO", shown, shown },
 			Fresh.Log.ToString().Split('\n').Where(l => l.StartsWith("android: ")).ToArray());
 		Assert.True(Engine.Running); // the exit is only asked of the phone
-		host.Press("AndroidPlugins", "quit"); // its answer
+		Fresh.Named("AndroidPlugins").SendMessage("quit"); // its answer
 		Assert.False(Engine.Running);
 	}
 
