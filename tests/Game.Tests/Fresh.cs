@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -61,6 +62,9 @@ static class Fresh
 		Host.Wait(seconds);
 		return Host;
 	}
+
+	/// <summary>How many times the game logged an event starting with `text` to the phone.</summary>
+	public static int Logged(string text) { return Log.ToString().Split('\n').Count(l => l.StartsWith("android: logTalkingData " + text)); }
 
 	public static SystemControl Sys { get { return SystemControl.Instance; } }
 	public static Player Player { get { return Sys.Trans_Player.GetComponent<Player>(); } }

@@ -18,8 +18,6 @@ public class ReviveFailPauseTests
 		return host;
 	}
 
-	static int Logged(string text) { return Fresh.Log.ToString().Split('\n').Count(l => l.StartsWith("android: logTalkingData " + text)); }
-
 	static int Lit(UIStateToggleBtn[] stars) { return stars.Count(s => s.StateNum == 1); }
 
 	[Fact]
@@ -59,8 +57,8 @@ public class ReviveFailPauseTests
 		host.Wait(0.4f);
 		Assert.Equal(GameState.GameFail, sys.CurrentState);
 		Assert.True(sys.GameFailUI.activeInHierarchy && !sys.QueryBuyDragUI.activeInHierarchy);
-		Assert.Equal(1, Logged("DieReason Sea_5")); // it fell into the water with its hearts
-		Assert.Equal(1, Logged("DieDistance 0_500_0"));
+		Assert.Equal(1, Fresh.Logged("DieReason Sea_5")); // it fell into the water with its hearts
+		Assert.Equal(1, Fresh.Logged("DieDistance 0_500_0"));
 
 		GameFail fail = sys.GameFailUI.GetComponent<GameFail>();
 		host.Wait(0.5f);
@@ -101,7 +99,7 @@ public class ReviveFailPauseTests
 		Assert.Equal(level, data.GetGameLevel());
 		Assert.Equal(System.Math.Max(500, metres), data.GetMaxRecord());
 		Assert.Equal(shortRuns, PlayerPrefs.GetInt("Key_Fail800Meter"));
-		Assert.Equal(1, Logged("DieDistance " + bracket));
+		Assert.Equal(1, Fresh.Logged("DieDistance " + bracket));
 	}
 
 	// A deadly hazard (the sea, a gap) takes Player.DieHP and is logged with the hearts it found;
@@ -116,8 +114,8 @@ public class ReviveFailPauseTests
 		Fresh.Player.BloodNum = blood;
 		Fresh.Sys.GameFail();
 		Fresh.Sys.GameFail();
-		Assert.Equal(1, Logged("DieReason " + reason));
-		Assert.Equal(1, Logged("DieReason"));
+		Assert.Equal(1, Fresh.Logged("DieReason " + reason));
+		Assert.Equal(1, Fresh.Logged("DieReason"));
 	}
 
 	[Fact]
@@ -163,7 +161,7 @@ public class ReviveFailPauseTests
 		Assert.Equal(GameState.PrepareRun, sys.CurrentState);
 		Assert.Equal(0, sys.Statics3dIns.CurrentMeter);
 		Assert.True(runner.position.z < 1 && !sys.GamePauseUI.activeInHierarchy);
-		Assert.Equal(1, Logged("ReStartGame"));
+		Assert.Equal(1, Fresh.Logged("ReStartGame"));
 
 		// The main menu also puts back the start state a new game leaves for the next scene load.
 		host.Wait(2);

@@ -131,7 +131,7 @@ public class RunTests
 			host.Tap("BTNSTART");
 			host.Wait(3);
 		}
-		Assert.Equal(2, Fresh.Log.ToString().Split('\n').Count(l => l.StartsWith("android: logTalkingData DieReason Sea_5")));
+		Assert.Equal(2, Fresh.Logged("DieReason Sea_5"));
 	}
 
 	[Theory]
