@@ -76,6 +76,10 @@ public class AimFollowPlayer : MonoBehaviour
                 {
                     JumpEffectDir = -JumpEffectDir;
                 }
+                else if (EffectDis < 0)
+                {
+                    EffectDis = 0;
+                }
 
                 Position = Position + transform.TransformDirection(Vector3.back) * EffectDis;
             }

@@ -77,7 +77,7 @@ public class CatcherControl : MonoBehaviour
         pMotor.inputMoveDirection = transform.rotation * vDirection;
         pMotor.inputJump = bJump;
 
-        if (bJump && Model.animation.name != "jump" )
+        if (bJump && !Model.animation.IsPlaying("jump"))
         {
             Model.animation.Play("jump");
         }

@@ -5,9 +5,9 @@ public class Color_3DText : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         TextMesh tm = GetComponent<TextMesh>();
-        // Sets the color on the font's shared material, so other TextMeshes using the same font
-        // also change.
-        tm.font.material.color = FontColor;
+        // Sets the color on this text's own copy of the material, so other TextMeshes using the
+        // same font keep theirs.
+        tm.renderer.material.color = FontColor;
         
 	}
 }

@@ -8,8 +8,7 @@ public class CommonFuns
     private static Hashtable CacheTextures;
 
     /// <summary>
-    /// Caches by path; a failed load stores null, so that path is reloaded each call and Add then
-    /// throws on the duplicate key.
+    /// Caches by path; a failed load stores null, so that path is reloaded each call.
     /// </summary>
     public static Texture2D LoadTexture2D(string file)
     {
@@ -27,7 +26,7 @@ public class CommonFuns
 
         Texture2D textureRet = Resources.Load(file) as Texture2D;
 
-        CacheTextures.Add(file, textureRet);
+        CacheTextures[file] = textureRet;
 
         return textureRet;
     }

@@ -17,6 +17,8 @@ public class FPS : MonoBehaviour
 
     void Update()
     {
+        // A stopped clock (time scale 0) gives no frame time to count.
+        if (Time.deltaTime == 0) return;
         timeleft -= Time.deltaTime;
         // Adds instantaneous fps scaled by timeScale, then averages over the interval, e.g. 30
         // frames at 60 fps gives 60.00.

@@ -37,20 +37,22 @@ public class FarScence : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Each frame moves the texture offset by Time.time/2500 and takes the same amount from
-		// xDis. At Time.time 250 that is 0.01 per frame, so a turn finishes in about 10 frames;
-		// later in a run it finishes in fewer.
+		// xDis, the last step only what is left. At Time.time 25 that is 0.01 per frame, so a
+		// turn finishes in about 10 frames; later in a run it finishes in fewer.
 		if(xDis != 0f) {
             offset = transfarscence.renderer.material.GetTextureOffset("_MainTex");
             float hackTimeOffset = Time.time / 2500f;
             if(xDis > 0) {
                 xDis -= hackTimeOffset;
                 if(xDis < 0f) {
+                    hackTimeOffset += xDis;
                     xDis = 0f;
                 }
                 offset.x -= hackTimeOffset;
             }else {
                 xDis += hackTimeOffset;
                 if(xDis > 0f) {
+                    hackTimeOffset -= xDis;
                     xDis = 0f;
                 }
                 offset.x += hackTimeOffset;

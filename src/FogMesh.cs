@@ -119,7 +119,7 @@ public class FogMesh : MonoBehaviour
                 }
                 else
                 {
-                    alpha -= (j - Alpha_yLength / 2) * alphaAdd;
+                    alpha = -(j - Alpha_yLength / 2) * alphaAdd;
                 }
 
                

@@ -55,12 +55,14 @@ public class Fore : MonoBehaviour {
 	            if(xDis > 0) {
 	                xDis -= hackTimeOffset;
 	                if(xDis < 0f) {
+	                    hackTimeOffset += xDis;
 	                    xDis = 0f;
 	                }
 	                offset.x -= hackTimeOffset;
 	            }else {
 	                xDis += hackTimeOffset;
 	                if(xDis > 0f) {
+	                    hackTimeOffset -= xDis;
 	                    xDis = 0f;
 	                }
 	                offset.x += hackTimeOffset;

@@ -32,7 +32,7 @@ public class MenuEvent : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (Input.GetMouseButton(0)){
+		if (Input.GetMouseButtonDown(0)){
 			EventState = MenuEventState.Down;
 			SetPosition(Input.mousePosition);
 			if (ClickEvent!=null){

@@ -18,7 +18,7 @@ class DistanceInfo
     public DistanceInfo()
     {
         mLenSplit = 0;
-        mPreNum = 0;
+        mPreNum = -1;
         // Ten slots hold every digit of a non-negative int, which has at most 10 digits.
         mSplit = new int[10];
     }

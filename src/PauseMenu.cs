@@ -149,8 +149,8 @@ public class PauseMenu : MonoBehaviour
 		List<int> numbers = CommonFuns.GetNumbers(number);
 		float length = GetNumberWidth(number);
 		
-		// Shifts the start left by a quarter of the width; digits are then spaced by
-		// NumberInterval alone.
+		// Shifts the start left by a quarter of the width; each digit then starts NumberWidth plus
+		// NumberInterval after the one before, as GetNumberWidth counts.
 		startx -= length/4;
 		for(int i=0; i<numbers.Count; i++)
         {
@@ -159,7 +159,7 @@ public class PauseMenu : MonoBehaviour
 			NumObject.transform.parent = goparent.transform;
 			NumObject.transform.localScale = new Vector3(NumberWidth, NumberHeight, 0.0001f);
 			Vector3 pos = NumObject.transform.localPosition;
-			pos.x = startx + i*NumberInterval;
+			pos.x = startx + i*(NumberWidth+NumberInterval);
 			pos.y = starty;
 			pos.z = 0f;
 			NumObject.transform.localPosition = pos;

@@ -88,7 +88,7 @@ public class RunLine : MonoBehaviour {
 			Scale = positionRight.x-positionLeft.x;
 		}
 		
-		Vector3 scale = transform.position;
+		Vector3 scale = transform.localScale;
 		scale.x = Scale;
 		// The height keeps the screen aspect: width 10 on a 1280×720 screen gives 5.625.
 		scale.y = Scale * Screen.height / Screen.width;

@@ -40,14 +40,12 @@ public class WaterManager : MonoBehaviour
 	{
 		PoolIns = Pool.GetInstance();
 		Vector3 pos = new Vector3(0, -1000, 0);
-        // The grid loop fills only LineCount×LineCount slots, so it assumes LineCount equals
-        // ColumnCount.
         CachedWater = new Transform[LineCount * ColumnCount];
 		
 		for (int i = 0; i < LineCount; ++ i) {
-            for (int j = 0; j< LineCount; ++j) {
+            for (int j = 0; j< ColumnCount; ++j) {
                 GameObject waterGo = PoolIns.GetGameObject("WATERPREFAB", WaterPrefab, pos, Vector3.zero);
-				CachedWater[i * LineCount + j] = waterGo.transform;
+				CachedWater[i * ColumnCount + j] = waterGo.transform;
             }
 		}
 		InvokeRepeating("SetWaters", 0, 0.3f);

@@ -262,6 +262,7 @@ public static class Scenes
 		ez_Help help = Add<ez_Help>(sys.HelpUI);
 		help.Version = Add<TextMesh>(Obj("Version", sys.HelpUI));
 		help.Version.font = new Font();
+		Add<MeshRenderer>(help.Version.gameObject);
 		Add<Color_3DText>(help.Version.gameObject).FontColor = Color.yellow;
 		Add<HelpVersion>(sys.HelpUI);
 		help.HD3D = Add<TextMesh>(Obj("HD3D", sys.HelpUI));

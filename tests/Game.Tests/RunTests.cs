@@ -149,6 +149,21 @@ public class RunTests
 	}
 
 	[Fact]
+	public void TheCameraAimFallsBackInALongJumpAndNeverPassesTheRunner()
+	{
+		Host host = Fresh.Run(3);
+		Transform aim = Fresh.Named("AimFollowPlayer").transform;
+		host.Swipe("up");
+		host.Wait(0.4f);
+		// Over a drop: the ground is 7 m further down, so the runner is in the air over a second.
+		Runner.position += Vector3.up * 7;
+		float most = float.MinValue;
+		for (int frame = 0; frame < 90 && !Runner.GetComponent<CharacterMotor>().IsGrounded(); frame++, host.Step())
+			most = Mathf.Max(most, aim.position.z - Runner.position.z);
+		Assert.True(most <= 0);
+	}
+
+	[Fact]
 	public void AHitCostsAHeartAndWakesTheCatchersAndTheLastSmallHitOffersTheStore()
 	{
 		Host host = Fresh.Run(9);
@@ -230,5 +245,17 @@ public class RunTests
 		Transform[] water = Fresh.Find<WaterManager>().transform.Cast<Transform>().Where(t => t.name.StartsWith("WaterTile")).ToArray();
 		Assert.Equal(9, water.Length);
 		Assert.Contains(water, t => Mathf.Abs(t.position.x - Runner.position.x) <= 30 && Mathf.Abs(t.position.z - Runner.position.z) <= 30);
+	}
+
+	[Fact]
+	public void TheWaterGridCanHaveMoreColumnsThanLines()
+	{
+		Host host = Fresh.Load();
+		Fresh.Find<WaterManager>().ColumnCount = 5;
+		host.Wait(1);
+		Transform[] water = Fresh.Find<WaterManager>().transform.Cast<Transform>().Where(t => t.name.StartsWith("WaterTile")).ToArray();
+		Assert.Equal(15, water.Length);
+		Assert.Equal(new[] { -60f, 0, 60 }, water.Select(t => t.position.x).Distinct().OrderBy(x => x));
+		Assert.Equal(new[] { -120f, -60, 0, 60, 120 }, water.Select(t => t.position.z).Distinct().OrderBy(z => z));
 	}
 }

@@ -72,6 +72,22 @@ public class StartTests
 	}
 
 	[Fact]
+	public void APressIsDownOnItsFirstFrameThenMovesWhileHeldThenUp()
+	{
+		Host host = Fresh.Menu();
+		MenuEvent pointer = Fresh.Find<MenuEvent>();
+		Input.mousePosition = new Vector3(400, 240, 0);
+		Input.SetMouseButton(0, true);
+		host.Step();
+		Assert.Equal(MenuEventState.Down, pointer.EventState);
+		host.Step();
+		Assert.Equal(MenuEventState.Move, pointer.EventState);
+		Input.SetMouseButton(0, false);
+		host.Step();
+		Assert.Equal(MenuEventState.Up, pointer.EventState);
+	}
+
+	[Fact]
 	public void HelpShowsTheVersionFromItsDataFile()
 	{
 		Host host = Fresh.Menu();
