@@ -38,6 +38,9 @@ public class RunTests
 		return turns;
 	}
 
+	/// <summary>The water tiles the water manager has laid.</summary>
+	static Transform[] WaterTiles() { return Fresh.Find<WaterManager>().transform.Cast<Transform>().Where(t => t.name.StartsWith("WaterTile")).ToArray(); }
+
 	static void RunToTurn(Host host)
 	{
 		Play(host, 100, null, () => Fresh.Player.enableDirection);
@@ -242,7 +245,7 @@ public class RunTests
 		Assert.True(far.GetTextureOffset("_MainTex").x < before);
 		Assert.False(Fresh.Named("Fire").GetComponent<ParticleEmitter>().emit);
 		Assert.DoesNotContain(Fresh.Named("RunLine").transform.Cast<Transform>(), t => t.gameObject.active);
-		Transform[] water = Fresh.Find<WaterManager>().transform.Cast<Transform>().Where(t => t.name.StartsWith("WaterTile")).ToArray();
+		Transform[] water = WaterTiles();
 		Assert.Equal(9, water.Length);
 		Assert.Contains(water, t => Mathf.Abs(t.position.x - Runner.position.x) <= 30 && Mathf.Abs(t.position.z - Runner.position.z) <= 30);
 	}
@@ -253,7 +256,7 @@ public class RunTests
 		Host host = Fresh.Load();
 		Fresh.Find<WaterManager>().ColumnCount = 5;
 		host.Wait(1);
-		Transform[] water = Fresh.Find<WaterManager>().transform.Cast<Transform>().Where(t => t.name.StartsWith("WaterTile")).ToArray();
+		Transform[] water = WaterTiles();
 		Assert.Equal(15, water.Length);
 		Assert.Equal(new[] { -60f, 0, 60 }, water.Select(t => t.position.x).Distinct().OrderBy(x => x));
 		Assert.Equal(new[] { -120f, -60, 0, 60, 120 }, water.Select(t => t.position.z).Distinct().OrderBy(z => z));
