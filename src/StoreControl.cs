@@ -91,7 +91,7 @@ public class StoreControl : MonoBehaviour {
             if (result==true)
             {
                 musicManager.PlayBuyItemSuccess();
-                AndroidPlugin.logEventData("UserAction_UpdateShopItemSucess", CurrentItemType.ToString()+(CurrentLevel+1).ToString());                
+                AndroidPlugin.logEventData(LogEvent.UserAction_UpdateShopItemSucess, CurrentItemType.ToString()+(CurrentLevel+1).ToString());                
 		    			
                 // The level pips are only ever switched on here, never off, which is enough
                 // because levels only go up.

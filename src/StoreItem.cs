@@ -44,7 +44,7 @@ public class StoreItem : MonoBehaviour {
 
                 if (result == true)
                 {
-                    AndroidPlugin.logEventData("UserAction_UpdateShopItemSucess", CurrentItemType.ToString() + (CurrentLevel + 1).ToString());
+                    AndroidPlugin.logEventData(LogEvent.UserAction_UpdateShopItemSucess, CurrentItemType.ToString() + (CurrentLevel + 1).ToString());
                 
                     SetCurrentLevelInfo();
                 }

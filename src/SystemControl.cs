@@ -749,7 +749,7 @@ public class SystemControl : MonoBehaviour
     	
         BeginRun();
 
-		AndroidPlugin.logEventData("StartGame", "StartGameFormMainMenu");
+		AndroidPlugin.logEventData(LogEvent.StartGame, "StartGameFormMainMenu");
     }
 
 
@@ -866,7 +866,7 @@ public class SystemControl : MonoBehaviour
         NormalCamera.Restart();
         HideUIGo(GamePauseUI);
 
-        AndroidPlugin.logEventData("ReStartGame", "RestartGame");
+        AndroidPlugin.logEventData(LogEvent.ReStartGame, "RestartGame");
     }
 
     public void GameFail()
@@ -880,11 +880,11 @@ public class SystemControl : MonoBehaviour
         	// reported with it.
         	if(p.BloodNum < 0)
         	{
-				AndroidPlugin.logEventData("DieReason", "Sea_" + remainHeart.ToString());
+				AndroidPlugin.logEventData(LogEvent.DieDistanceReason, "Sea_" + remainHeart.ToString());
         	}
         	else
         	{
-				AndroidPlugin.logEventData("DieReason", "NoHeart");
+				AndroidPlugin.logEventData(LogEvent.DieDistanceReason, "NoHeart");
         	}
         	
             GameFailDetail();
@@ -927,8 +927,8 @@ public class SystemControl : MonoBehaviour
 
 			string distance = m2+"_"+m +"_"+eatDrugCount.ToString();
 
-			AndroidPlugin.logEventData("DieDistance", distance );
-			AndroidPlugin.logEventData("DieDistance2", GetCurrentMeterDistanceForStatics().ToString() );
+			AndroidPlugin.logEventData(LogEvent.DieDistance, distance );
+			AndroidPlugin.logEventData(LogEvent.DieDistance2, GetCurrentMeterDistanceForStatics().ToString() );
         }
     }
 
@@ -956,7 +956,7 @@ public class SystemControl : MonoBehaviour
         ShowUIGo(StoreUI);
         HideQueryGotoStore();
 
-		AndroidPlugin.logEventData("UserAction_ClickShop", "ShowShopForm");
+		AndroidPlugin.logEventData(LogEvent.UserAction_ClickShop, "ShowShopForm");
 
         StoreControl shop = StoreUI.GetComponent<StoreControl>();
         shop.reset();
@@ -1075,7 +1075,7 @@ public class SystemControl : MonoBehaviour
         m.movingPlatform.enabled = true;
         p.resetBlood();
 
-		AndroidPlugin.logEventData("ReviveDistance", GetCurrentMeterDistanceForStatics().ToString()  );
+		AndroidPlugin.logEventData(LogEvent.ReviveDistance, GetCurrentMeterDistanceForStatics().ToString()  );
     }
 
     public void BuyDrag()
