@@ -65,7 +65,7 @@ public class GameFail : MonoBehaviour {
 			Stars[i].SetState(0);
 		}
 		int starIndex = 0;
-		int jiBaiIndex = 20;
+		int jiBaiNumber = 20;
 		
 		// First rating: thresholds at 400, 1200, 2000 and 4000 metres. Stars and JiBais need at
 		// least five entries.
@@ -85,10 +85,10 @@ public class GameFail : MonoBehaviour {
 		}
 		// Shows metres divided by 60, clamped to 10..98. For example, 3000 m gives 50 and 200 m
 		// gives 10.
-		jiBaiIndex = meter / 60;
-		jiBaiIndex = Mathf.Clamp(jiBaiIndex,10,98);
+		jiBaiNumber = meter / 60;
+		jiBaiNumber = Mathf.Clamp(jiBaiNumber,10,98);
 		JiBais[starIndex].active = true;
-		NS.DrawNumbers_DefaultPos(jiBaiIndex);
+		NS.DrawNumbers_DefaultPos(jiBaiNumber);
 	}
 	
 	void NumberShowed() {

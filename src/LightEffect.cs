@@ -9,7 +9,7 @@ public class LightEffect : MonoBehaviour {
 	public  float  interval;
 	public  float  maxIntensity;
 	private  float  currentinterval;
-	private int flag=0;
+	private int direction=0;
 	private bool animstart=false;
 	// Use this for initialization
 	void Start () {
@@ -24,7 +24,7 @@ public class LightEffect : MonoBehaviour {
 		if(currentinterval >0){
 			currentinterval -= Time.smoothDeltaTime;
 			if(currentinterval <=0.0f){
-				flag = 1;
+				direction = 1;
 				currentinterval = interval;
 				animstart = true;
 			}
@@ -32,9 +32,9 @@ public class LightEffect : MonoBehaviour {
 		if(animstart){
 			// The light changes by 5 units per second. With maxIntensity 2, one pulse takes about
 			// 0.8 s.
-			light.intensity = light.intensity + Time.smoothDeltaTime * flag * 5;
+			light.intensity = light.intensity + Time.smoothDeltaTime * direction * 5;
 			if(light.intensity >= maxIntensity){
-				flag = -1;
+				direction = -1;
 			}else if(light.intensity <= 0.0f){
 				animstart = false;
 			}

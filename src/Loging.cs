@@ -96,16 +96,16 @@ public class Loging : MonoBehaviour {
     /// </summary>
     void SetPositionLeft( GameObject go, float offsetx, float offsety )
     {
-        Vector3 aimPosition = go.transform.position;
-        Vector3 g = go.transform.localScale;
-        go.transform.position = new Vector3(WorldLeftTop.x - g.x / 2 + offsetx, aimPosition.y + offsety, aimPosition.z);
+        Vector3 position = go.transform.position;
+        Vector3 scale = go.transform.localScale;
+        go.transform.position = new Vector3(WorldLeftTop.x - scale.x / 2 + offsetx, position.y + offsety, position.z);
     }
 
     void SetPositionRight( GameObject go, float offsetx, float offsety )
     {
-        Vector3 AimPosition = go.transform.position;
-        Vector3 g = go.transform.localScale;
-        go.transform.position = new Vector3(WorldRightTop.x + g.x / 2 + offsetx, AimPosition.y + offsety, AimPosition.z);
+        Vector3 position = go.transform.position;
+        Vector3 scale = go.transform.localScale;
+        go.transform.position = new Vector3(WorldRightTop.x + scale.x / 2 + offsetx, position.y + offsety, position.z);
     }
 	
 	// Update is called once per frame
@@ -185,13 +185,13 @@ public class Loging : MonoBehaviour {
                 // Piece 6 starts at 1.8 times its scale. DoTask6 adds these speeds per frame, not
                 // per second, so the fade and shrink take about 20 frames, e.g. zoom drops by 0.04
                 // per frame.
-                float totalTime = 20f;
+                float frames = 20f;
 
                 CurrentZoom = 1.8f;
                 GameObject go10 = Go_Steps[6];
                 Color color = go10.renderer.material.GetColor("_TintColor");
-                AlphaSpeed = (AimAlpla - color.a) / totalTime;
-                ZoomSpeed = (1 - CurrentZoom) / totalTime;
+                AlphaSpeed = (AimAlpla - color.a) / frames;
+                ZoomSpeed = (1 - CurrentZoom) / frames;
 
                 TaskIndex = 11;
                 break;
@@ -357,9 +357,9 @@ public class Loging : MonoBehaviour {
             if (CurrentZoom >= 1f) {
                 CurrentZoom = 1f;
             }
-            Vector3 g = aimInfo.Scale;
-            g *= CurrentZoom;
-            go.transform.localScale = g;
+            Vector3 scale = aimInfo.Scale;
+            scale *= CurrentZoom;
+            go.transform.localScale = scale;
         }
 
         // Counts as done only once x, y and zoom have all reached the target.

@@ -37,17 +37,17 @@ public class Distance : MonoBehaviour
         parseRunData();
 
         GameObject goRunNumbers = GameObject.FindGameObjectWithTag("RUNNUMBERS");
-        MeshFilter mesh = (MeshFilter)goRunNumbers.GetComponent(typeof(MeshFilter));
+        MeshFilter runMeshFilter = (MeshFilter)goRunNumbers.GetComponent(typeof(MeshFilter));
 
-        mRun.mMesh = mesh.mesh;
+        mRun.mMesh = runMeshFilter.mesh;
         mRun.mW = 0.3f;
         mRun.mH = 0.38f;
         mRun.mRectW = 1.2f;
 
         GameObject goCoinNumbers = GameObject.FindGameObjectWithTag("COINNUMBERS");
-        MeshFilter mesh1 = (MeshFilter)goCoinNumbers.GetComponent(typeof(MeshFilter));
+        MeshFilter coinMeshFilter = (MeshFilter)goCoinNumbers.GetComponent(typeof(MeshFilter));
 
-        mCoin.mMesh = mesh1.mesh;
+        mCoin.mMesh = coinMeshFilter.mesh;
         mCoin.mW = 0.24f;
         mCoin.mH = 0.3f;
         mCoin.mRectW = 1.12f;

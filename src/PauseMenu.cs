@@ -56,8 +56,8 @@ public class PauseMenu : MonoBehaviour
 			if (CurrentGold < Info.CurrentGoldCount) {
 				// Count-up rate in units per second, kept between 1000 and 2500: 3000 gold counts
 				// at 1500 per second, about 2 seconds.
-				int a = Mathf.Clamp(Info.CurrentGoldCount/2, 1000, 2500);
-				CurrentGold += (int) (Time.deltaTime * a);
+				int countPerSecond = Mathf.Clamp(Info.CurrentGoldCount/2, 1000, 2500);
+				CurrentGold += (int) (Time.deltaTime * countPerSecond);
 				// Clamps overshoot so the shown value never passes the real total.
 				if (CurrentGold >= Info.CurrentGoldCount) {
 					CurrentGold = Info.CurrentGoldCount;
@@ -65,8 +65,8 @@ public class PauseMenu : MonoBehaviour
 			}
 
 			if (CurrentDistance < Info.CurrentMeter) {
-				int a = Mathf.Clamp(Info.CurrentMeter/2, 1000, 2500);
-				CurrentDistance += (int) (Time.deltaTime*a);
+				int countPerSecond = Mathf.Clamp(Info.CurrentMeter/2, 1000, 2500);
+				CurrentDistance += (int) (Time.deltaTime*countPerSecond);
 				// Only the distance counter fires the finished event, and only on the frame it
 				// reaches the target.
 				if (CurrentDistance >= Info.CurrentMeter) {

@@ -73,25 +73,25 @@ public class Player : MonoBehaviour {
 	
 	private void CheckMaxForwardSpeed()
 	{
-		int x = StatisticsIns.CurrentMeter;
+		int meters = StatisticsIns.CurrentMeter;
 		// This moves up at most one level per frame. For example, with DifficultyMeters
 		// {0,500,1200} at level 0 and 520 meters run, the level becomes 1 and level 2 waits for
 		// 1200.
-		if(DifficultyCurrentLevel < DifficultyMaxLevel && x >= DifficultyMeters[DifficultyCurrentLevel+1])
+		if(DifficultyCurrentLevel < DifficultyMaxLevel && meters >= DifficultyMeters[DifficultyCurrentLevel+1])
 		{
 			DifficultyCurrentLevel += 1;
 			
 			pMotor.movement.maxForwardSpeed = DifficultySpeeds[DifficultyCurrentLevel];
 			// The run animation speed grows with the relative speed gain and is capped at 3.0. For
 			// example, a start speed of 10 raised to 14 gives 1.5 + 0.4*2 = 2.3.
-			float r = StartAnimSpeed + (pMotor.movement.maxForwardSpeed - StartSpeed)/StartSpeed * 2.0f;
-			if(r > 3.0f)
-				r = 3.0f;
+			float runAnimSpeed = StartAnimSpeed + (pMotor.movement.maxForwardSpeed - StartSpeed)/StartSpeed * 2.0f;
+			if(runAnimSpeed > 3.0f)
+				runAnimSpeed = 3.0f;
 			
 			// The animation speed only ever increases here, so a faster rate set elsewhere is
 			// kept.
-			if(playerControl.Model.animation["run"].speed < r)
-				playerControl.Model.animation["run"].speed = r;
+			if(playerControl.Model.animation["run"].speed < runAnimSpeed)
+				playerControl.Model.animation["run"].speed = runAnimSpeed;
 		}
 	}
 	public MapUpdate MapManager;
@@ -190,12 +190,12 @@ public class Player : MonoBehaviour {
 		if(PlayerHitCoin == true) 
 		{
 			iseatgold=true;
-			Coin cio=  CoinPlayerHit;
-			goldcount+=cio.CoinCount;
+			Coin coin=  CoinPlayerHit;
+			goldcount+=coin.CoinCount;
 			timeAfterEat = 0;
 			
-			CoinCount += cio.CoinCount;
-			DataManager.GetInstance().AddToTatalGoldCount(cio.CoinCount);
+			CoinCount += coin.CoinCount;
+			DataManager.GetInstance().AddToTatalGoldCount(coin.CoinCount);
 			
 			if(StatisticsGameObject != null)
 			{
@@ -234,11 +234,11 @@ public class Player : MonoBehaviour {
 		{
 			SystemControlCmp.MapManager.BeginnerCtrl.MobileObj.SetActiveRecursively(false);
 			StoreManager instance = StoreManager.GetInstance();
-			int x=instance.getXueLianginfo();
+			int heartCapacity=instance.getXueLianginfo();
 			// With a heart capacity of 10 or more, death always goes to the revive prompt.
 			// Otherwise only instant-death hazards (DieHP) revive, and losing the last heart to
 			// ordinary hits offers the store.
-			if(x>=10)
+			if(heartCapacity>=10)
 			{
 				SystemControlCmp.QuereRevive();
 			}
@@ -329,11 +329,11 @@ public class Player : MonoBehaviour {
 	int goldcount = 0;
 	
 	public GameObject shuyeParticleEmitter;
-	void DrawGoldNumbers(int LostValue)
+	void DrawGoldNumbers(int goldCount)
 	{
-		int lenth=LostValue.ToString().Length;
+		int lenth=goldCount.ToString().Length;
 		
-		List<int> valuelist=CommonFuns.GetNumbers(LostValue);
+		List<int> valuelist=CommonFuns.GetNumbers(goldCount);
 		
 		// The gold number uses the same layout as DrawNumbers, with Numbers[12] and Numbers[11] as
 		// prefix and icon.
@@ -603,13 +603,13 @@ public class Player : MonoBehaviour {
 			case "BAOXIANG":
 			{
 				BaoXiang sb = other.gameObject.GetComponent<BaoXiang>();
-				int cio = sb.GetGoldCount();
-				goldcount+=cio;
+				int gold = sb.GetGoldCount();
+				goldcount+=gold;
 				iseatgold=true;
 				timeAfterEat = 0;
 				
-				CoinCount += cio;
-				DataManager.GetInstance().AddToTatalGoldCount(cio);
+				CoinCount += gold;
+				DataManager.GetInstance().AddToTatalGoldCount(gold);
 				
 				if(StatisticsGameObject != null)
 				{
@@ -632,14 +632,14 @@ public class Player : MonoBehaviour {
 			{
 				//影响金币的吸附距离，并且，产生特效
 				CiTie ct = other.gameObject.GetComponent<CiTie>();
-				int t1,t2;
-				ct.GetCiTieInfo(out t1,out t2);
+				int time,multiple;
+				ct.GetCiTieInfo(out time,out multiple);
 				CiTieAction=true;
 				// The magnet range always comes from the store config. The pickup supplies only
 				// the duration and the multiplier.
 				CiTieDis=AppConfigs.Store_CiTieValidDistance;
-				CiTieTime=t1;
-				CiTieMultiple=t2;
+				CiTieTime=time;
+				CiTieMultiple=multiple;
 				
 				other.gameObject.SetActiveRecursively(false);
 				
@@ -792,10 +792,10 @@ public class Player : MonoBehaviour {
 	public bool IsLieDown()
 	{
 		PlayerControl pc = GetPlayerControl();
-		string name = pc.GetCurrentAnimName();
+		string animName = pc.GetCurrentAnimName();
 		
 		// The "tang" animation is the lie-down state.
-		if(name == "tang") 
+		if(animName == "tang") 
 		{
 			return true;
 		}
@@ -919,9 +919,9 @@ public class Player : MonoBehaviour {
 		if(GoldStarAnim != null)
 		{
 			GoldStarAnim.particleEmitter.Reinitialize();
-			Vector3 a=playerControl.Model.transform.localEulerAngles;
+			Vector3 modelAngles=playerControl.Model.transform.localEulerAngles;
 			// The star burst is turned 30° from the model's local yaw.
-			GoldStarAnim.transform.eulerAngles=new Vector3(a.x,a.y-30,a.z);
+			GoldStarAnim.transform.eulerAngles=new Vector3(modelAngles.x,modelAngles.y-30,modelAngles.z);
 			GoldStarAnim.particleEmitter.Emit();
 		}
 	}

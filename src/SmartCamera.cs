@@ -101,29 +101,29 @@ public class SmartCamera : MonoBehaviour
                 v = Input.acceleration.x;
             }
 
-            Vector3 tmp = this.transform.localEulerAngles;
-            tmp.y += (h/ 2);
-            tmp.x += (v/ 2);
+            Vector3 angles = this.transform.localEulerAngles;
+            angles.y += (h/ 2);
+            angles.x += (v/ 2);
 
-            if (tmp.y < 170)
+            if (angles.y < 170)
             {
-                tmp.y = 170;
+                angles.y = 170;
             }
-            else if (tmp.y > 190)
+            else if (angles.y > 190)
             {
-                tmp.y = 190;
-            }
-
-
-            if (tmp.x < 0)
-            {
-                tmp.x = 0;
-            }else if (tmp.x > 28)
-            {
-                tmp.x = 28;
+                angles.y = 190;
             }
 
-            this.transform.localEulerAngles = tmp;
+
+            if (angles.x < 0)
+            {
+                angles.x = 0;
+            }else if (angles.x > 28)
+            {
+                angles.x = 28;
+            }
+
+            this.transform.localEulerAngles = angles;
         }
         else if (SystemControlIns.CurrentState == GameState.PrepareRun && CurrentState == CameraState.Start)
         {
@@ -150,17 +150,17 @@ public class SmartCamera : MonoBehaviour
         {
             if (distancedx > 0)
             {
-                float tmp = Time.smoothDeltaTime * 1;
+                float step = Time.smoothDeltaTime * 1;
 
-                if (distancedx <= tmp)
+                if (distancedx <= step)
                 {
                     distance -= distancedx;
                     distancedx = 0;
                 }
                 else
                 {
-                    distance -= tmp;
-                    distancedx -= tmp;
+                    distance -= step;
+                    distancedx -= step;
                 }
 
             }
@@ -199,21 +199,21 @@ public class SmartCamera : MonoBehaviour
 
             CurrentRotation = Quaternion.Euler(0, currentRotationAngle, 0);
 
-            Vector3 tmpposition = Target.position;
-            tmpposition -= CurrentRotation * Vector3.forward * distance;
+            Vector3 wantedPosition = Target.position;
+            wantedPosition -= CurrentRotation * Vector3.forward * distance;
 
             if (changedx < 1)
             {
                 changedx += Time.smoothDeltaTime * 1;
-                float x = Mathf.Lerp(transform.position.x, tmpposition.x, changedx);
-                float z = Mathf.Lerp(transform.position.z, tmpposition.z, changedx);
+                float x = Mathf.Lerp(transform.position.x, wantedPosition.x, changedx);
+                float z = Mathf.Lerp(transform.position.z, wantedPosition.z, changedx);
                 followPosition.x = x; 
                 followPosition.z = z;
             }
             else
             {
-                followPosition.x = tmpposition.x;
-                followPosition.z = tmpposition.z;
+                followPosition.x = wantedPosition.x;
+                followPosition.z = wantedPosition.z;
             }
 
             followPosition.y = transform.position.y;
@@ -232,11 +232,11 @@ public class SmartCamera : MonoBehaviour
     {
         if (ShakeTime > 0)
         {
-            float tmp = Random.Range(-0.1f, 0.1f);
+            float offset = Random.Range(-0.1f, 0.1f);
             Vector3 p = transform.position;
-            p.x += tmp;
-            p.y += tmp;
-            p.z += tmp;
+            p.x += offset;
+            p.y += offset;
+            p.z += offset;
             transform.position = p;
             ShakeTime -= Time.smoothDeltaTime;
         }

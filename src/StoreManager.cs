@@ -148,12 +148,9 @@ public class StoreManager {
         }
     }
 
-    /// <summary>
-    /// The level is read for XueLiang even though the local variable is named for BaoXiang.
-    /// </summary>
     public int getXueLianginfo()
     {
-        int CurrentBaoXiangLevel = GetLevel(StoreItemType.XueLiang);        
-        return AppConfigs.Store_Xueliang[CurrentBaoXiangLevel];
+        int CurrentXueLiangLevel = GetLevel(StoreItemType.XueLiang);        
+        return AppConfigs.Store_Xueliang[CurrentXueLiangLevel];
     }
 }

@@ -195,26 +195,26 @@ public class SystemControl : MonoBehaviour
 	private void SetCurrentDaoShu(int daoshu, float CurrentRemainTime)
 	{
 		InActiveDaoShu();
-		float tmp = 0;
+		float scale = 0;
 		if (CurrentRemainTime >= 0.7f)
 		{
 			// CurrentRemainTime runs from 1 down to 0 each second, so the digit grows from scale 0
 			// at 1.0 (1 - 0.25 * 4) to 1 at 0.75, overshoots slightly to 1.2 at 0.7, holds at 1
 			// until 0.4, then vanishes. daoshu must be 1 to 3, since it indexes DaoShu[daoshu -
 			// 1].
-			tmp = 1 - (CurrentRemainTime - 0.75f) * 4;
+			scale = 1 - (CurrentRemainTime - 0.75f) * 4;
 		}
 		else if(CurrentRemainTime >= 0.4f)
 		{
-			tmp = 1;
+			scale = 1;
 		}
 		else
 		{
-			tmp = 0;
+			scale = 0;
 		}
 		
 		DaoShu[daoshu - 1].active = true;
-		DaoShu[daoshu - 1].gameObject.transform.localScale = new Vector3(tmp, tmp, tmp);
+		DaoShu[daoshu - 1].gameObject.transform.localScale = new Vector3(scale, scale, scale);
 		
 	}
 	public delegate void delegate_GameActived(bool isActived);
@@ -620,30 +620,30 @@ public class SystemControl : MonoBehaviour
                 
                 
 				// Maps the distance to a level from 1 to 5. For example, 1200 m falls in the 1500
-				// bucket, so len is 1 and level 2 is saved.
-				int len = 0;
+				// bucket, so levelIndex is 1 and level 2 is saved.
+				int levelIndex = 0;
                 int m = Statics3dIns.CurrentMeter;
                 if(m <= 500)
                 {
-                	len = 0;
+                	levelIndex = 0;
                 }
                 else if(m <= 1500)
                 {
-                	len = 1;
+                	levelIndex = 1;
                 }
                 else if(m <= 3000)
                 {
-                	len = 2;
+                	levelIndex = 2;
                 }
                 else if(m <= 6000)
                 {
-                	len = 3;
+                	levelIndex = 3;
                 }
                 else
                 {
-                	len = 4;
+                	levelIndex = 4;
                 }
-                DataManager.GetInstance().SaveGameLevel(len + 1);
+                DataManager.GetInstance().SaveGameLevel(levelIndex + 1);
                
                 GameFail g = GameFailUI.GetComponent<GameFail>();
                 g.Reset();
@@ -919,33 +919,33 @@ public class SystemControl : MonoBehaviour
                 DataManager.GetInstance().ClearFail800Meter();
             }
                        
-			int m = GetCurrentMeterDistanceForStatics();
+			int bracketEnd = GetCurrentMeterDistanceForStatics();
 
 			// Reports the 500 m bracket the death fell in. For example, 1201 m with two revives
 			// gives "1000_1500_2".
-			int m2= ( m- mul);
+			int bracketStart= ( bracketEnd- bracketSize);
 
-			string distance = m2+"_"+m +"_"+eatDrugCount.ToString();
+			string distance = bracketStart+"_"+bracketEnd +"_"+eatDrugCount.ToString();
 
 			AndroidPlugin.logEventData(LogEvent.DieDistance, distance );
 			AndroidPlugin.logEventData(LogEvent.DieDistance2, GetCurrentMeterDistanceForStatics().ToString() );
         }
     }
 
-    private int mul = 500;
+    private int bracketSize = 500;
     /// <summary>
-    /// Rounds the distance up to a multiple of mul. For example, 1201 gives 1500, 1000 stays 1000,
-    /// and 0 gives 0.
+    /// Rounds the distance up to a multiple of bracketSize. For example, 1201 gives 1500, 1000 stays
+    /// 1000, and 0 gives 0.
     /// </summary>
     public int GetCurrentMeterDistanceForStatics()
     {
-		int len =  Statics3dIns.CurrentMeter / mul ;
-		if(Statics3dIns.CurrentMeter % mul > 0 )
+		int brackets =  Statics3dIns.CurrentMeter / bracketSize ;
+		if(Statics3dIns.CurrentMeter % bracketSize > 0 )
 		{
-			len ++;
+			brackets ++;
 		}
 		
-		return len * mul;
+		return brackets * bracketSize;
     }
 
 

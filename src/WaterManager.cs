@@ -76,7 +76,7 @@ public class WaterManager : MonoBehaviour
 		int ColumnHalf = ColumnCount/2;
 		int index = 0;
 		// y轴
-		Vector3 temp = new Vector3(0, WaterY, 0);
+		Vector3 tilePos = new Vector3(0, WaterY, 0);
 		// 获取中心的x，z位置
 		int CenterX = (int)Center.position.x/WaterWidth_X;
 		int CenterZ = (int)Center.position.z/WaterWidth_Z;
@@ -107,9 +107,9 @@ public class WaterManager : MonoBehaviour
 			for(int j=-ColumnHalf; j<=ColumnHalf;j++){
 				Transform child = CachedWater[index];
 				index++;
-				temp.x = (i+CenterX)*WaterWidth_X;
-				temp.z = (j+CenterZ)*WaterWidth_Z;
-				child.position = temp;
+				tilePos.x = (i+CenterX)*WaterWidth_X;
+				tilePos.z = (j+CenterZ)*WaterWidth_Z;
+				child.position = tilePos;
 				child.transform.parent = this.transform;
 			}
 		}

@@ -98,18 +98,18 @@ namespace DataModel
         /// </summary>
         public byte[] ReadBytes()
         {
-            int i = stream.ReadInt32();
-            if (i == -1)
+            int length = stream.ReadInt32();
+            if (length == -1)
             {
                 return null;
             }
 
-            if (i < 0 || i > 1048576)
+            if (length < 0 || length > 1048576)
             {
                 throw new SerializationException();
             }
 
-            return stream.ReadBytes(i);
+            return stream.ReadBytes(length);
         }
 
         public string[] ReadStrings()
