@@ -30,7 +30,7 @@ public class AimFollowPlayer : MonoBehaviour
     {
         transform.parent = null;
 
-        pMotor = ((CharacterMotor)this.Player.GetComponent<CharacterMotor>());
+        pMotor = this.Player.GetComponent<CharacterMotor>();
         PreviousPlayerY = this.Player.position.y;
         CameraAimY = transform.position.y;
         PlayerInitY = -0.63f;

@@ -4,13 +4,12 @@ public class AutoFit : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		float cameraX = Screen.width;
-		float cameraY = Screen.height;
-		Vector3 pos = transform.localScale;
+		float screenWidth = Screen.width;
+		Vector3 scale = transform.localScale;
 		// Both axes scale by width over 320 so the aspect ratio is kept; a 640-pixel-wide screen
 		// doubles the scale.
-		pos.x = cameraX / 320f * pos.x;
-		pos.y = cameraX / 320f * pos.y;
-		transform.localScale = pos;
+		scale.x = screenWidth / 320f * scale.x;
+		scale.y = screenWidth / 320f * scale.y;
+		transform.localScale = scale;
 	}
 }

@@ -73,8 +73,7 @@ public class CatcherControl : MonoBehaviour
             }
         }
         
-        Vector3 vDirection = new Vector3(0, 0, 1);
-        pMotor.inputMoveDirection = transform.rotation * vDirection;
+        pMotor.inputMoveDirection = transform.rotation * Vector3.forward;
         pMotor.inputJump = bJump;
 
         if (bJump && !Model.animation.IsPlaying("jump"))

@@ -196,10 +196,7 @@ public class Coin : MonoBehaviour
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
-
-        string tag = other.gameObject.tag;
-
-        if (tag == "PLAYER")
+        if (other.gameObject.tag == "PLAYER")
         {
             Vector3 pos = transform.position;
             pos.y = -1000;

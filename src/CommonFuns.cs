@@ -19,9 +19,7 @@ public class CommonFuns
 
         if (CacheTextures[file] != null)
         {
-            Texture2D temp = CacheTextures[file] as Texture2D;
-
-            return temp;
+            return CacheTextures[file] as Texture2D;
         }
 
         Texture2D textureRet = Resources.Load(file) as Texture2D;
@@ -36,8 +34,7 @@ public class CommonFuns
     /// </summary>
     public static int GetNumberLength(int number)
     {
-        string a = number.ToString();
-        return a.Length;
+        return number.ToString().Length;
     }
     /// <summary>
     /// Decimal digits, most significant first; a negative number throws because the minus sign does
@@ -45,13 +42,11 @@ public class CommonFuns
     /// </summary>
     public static List<int> GetNumbers(int number)
     {
-        string a = number.ToString();
-        char[] c = a.ToCharArray();
         List<int> ret = new List<int>();
 
-        foreach (char temp in c)
+        foreach (char digit in number.ToString())
         {
-            ret.Add(int.Parse(temp.ToString()));
+            ret.Add(int.Parse(digit.ToString()));
         }
         return ret;
     }

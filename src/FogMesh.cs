@@ -25,13 +25,11 @@ public class FogMesh : MonoBehaviour
         gameObject.AddComponent(typeof(MeshRenderer));
 
         MeshFilter meshFilter = gameObject.GetComponent<MeshFilter>();
-        MeshRenderer meshRenderer = gameObject.GetComponent<MeshRenderer>();
         mesh = meshFilter.mesh;
         mesh.Clear();
 
         float left = ((float)(xLength - 1) * xSize) / 2.0f;
         verts = new List<Vector3>();
-        Vector3 selfPos = transform.position;
 
         for (int j = 0; j < Alpha_yLength; j++)
         {

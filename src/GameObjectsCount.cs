@@ -13,7 +13,6 @@ public class GameObjectsCount : MonoBehaviour
     void Update()
     {
         // Scans the scene for every GameObject each frame; debug display only.
-        Object[] go = FindSceneObjectsOfType(typeof(GameObject));
-        text.text = go.Length.ToString();
+        text.text = FindSceneObjectsOfType(typeof(GameObject)).Length.ToString();
     }
 }

@@ -188,8 +188,7 @@ public class Loging : MonoBehaviour {
                 float frames = 20f;
 
                 CurrentZoom = 1.8f;
-                GameObject go10 = Go_Steps[6];
-                Color color = go10.renderer.material.GetColor("_TintColor");
+                Color color = Go_Steps[6].renderer.material.GetColor("_TintColor");
                 AlphaSpeed = (AimAlpla - color.a) / frames;
                 ZoomSpeed = (1 - CurrentZoom) / frames;
 

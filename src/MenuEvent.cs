@@ -82,8 +82,7 @@ public class MenuEvent : MonoBehaviour {
 	
 	private void SetPosition(Vector3 screenPos){
 		screenPos.z = defaultZ;
-		Vector3 tempScreenPos = this.ForeCamera.ScreenToWorldPoint(screenPos);
-		transform.position = tempScreenPos;
+		transform.position = this.ForeCamera.ScreenToWorldPoint(screenPos);
 	}
 	
 	public void HideEventTrigerGo() {

@@ -44,8 +44,7 @@ public class PauseMenu : MonoBehaviour
 		CurrentNumbers = new List<NumberList>();
 		// One pool per decimal digit 0–9; PauseNumbers must hold ten prefabs in digit order.
 		for (int i=0; i<10; i++) {
-			NumberList NumberList1 = new NumberList();
-			CurrentNumbers.Add(NumberList1);
+			CurrentNumbers.Add(new NumberList());
 		}
 	}
 
@@ -132,11 +131,10 @@ public class PauseMenu : MonoBehaviour
 	// 获取一个数字在屏幕上所占用的长度
 	private float GetNumberWidth(int number)
 	{
-		float length = NumberWidth;
 		int digits = number.ToString().Length;
 		// Width of the number: 3 digits with NumberWidth 1 and NumberInterval 0.5 give 3 + 2×0.5 =
 		// 4.
-		return length*digits + (digits-1)*NumberInterval;
+		return NumberWidth*digits + (digits-1)*NumberInterval;
 	}
 	
 	private void DrawNumbers(int number, float startx, float starty, GameObject goparent)
@@ -154,8 +152,7 @@ public class PauseMenu : MonoBehaviour
 		startx -= length/4;
 		for(int i=0; i<numbers.Count; i++)
         {
-            int q = numbers[i];
-            GameObject NumObject = GetNumberGameObject(q);
+            GameObject NumObject = GetNumberGameObject(numbers[i]);
 			NumObject.transform.parent = goparent.transform;
 			NumObject.transform.localScale = new Vector3(NumberWidth, NumberHeight, 0.0001f);
 			Vector3 pos = NumObject.transform.localPosition;

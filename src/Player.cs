@@ -271,8 +271,6 @@ public class Player : MonoBehaviour {
 	{
 		// Floating damage number: a prefix at Numbers[13], an icon at Numbers[10], then the digits
 		// at Numbers[0..9] to the right. Numbers needs at least 14 entries.
-		int lenth=LostValue.ToString().Length;
-		
 		List<int> valuelist=CommonFuns.GetNumbers(LostValue);
 		
 		GameObject obj0 = (GameObject)Instantiate(Numbers[13]);
@@ -307,9 +305,7 @@ public class Player : MonoBehaviour {
 		
 		for(int i=0;i<valuelist.Count;)
 		{
-			int j=valuelist[i];
-			
-			GameObject obj = (GameObject)Instantiate(Numbers[j]);
+			GameObject obj = (GameObject)Instantiate(Numbers[valuelist[i]]);
 			obj.transform.parent = this.transform;
 			obj.transform.localScale = new Vector3(1.0f , 1.0f , 1.0f);
 			Vector3 p = obj.transform.localPosition;
@@ -331,8 +327,6 @@ public class Player : MonoBehaviour {
 	public GameObject shuyeParticleEmitter;
 	void DrawGoldNumbers(int goldCount)
 	{
-		int lenth=goldCount.ToString().Length;
-		
 		List<int> valuelist=CommonFuns.GetNumbers(goldCount);
 		
 		// The gold number uses the same layout as DrawNumbers, with Numbers[12] and Numbers[11] as
@@ -369,9 +363,7 @@ public class Player : MonoBehaviour {
 		
 		for(int i=0;i<valuelist.Count;i++)
 		{
-			int j=valuelist[i];
-			
-			GameObject obj = (GameObject)Instantiate(Numbers[j]);
+			GameObject obj = (GameObject)Instantiate(Numbers[valuelist[i]]);
 			obj.transform.parent = this.transform;
 			obj.transform.localScale = new Vector3(1.0f , 1.0f , 1.0f);
 			Vector3 p = obj.transform.localPosition;

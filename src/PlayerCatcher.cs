@@ -108,10 +108,6 @@ public class PlayerCatcher : MonoBehaviour {
 		{
 			pos += GO_Player.transform.TransformDirection(Vector3.right) * 0.5f;
 		}
-		else
-		{
-			pos = pos;
-		}
 		
 		return pos;
 	}
