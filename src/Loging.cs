@@ -1,5 +1,4 @@
 using UnityEngine;
-using ICSharpCode.SharpZipLib.Zip;
 
 /// <summary>
 /// Drives the logo intro as a state machine on TaskIndex: pieces 0 and 1 slide in together, then 2,
