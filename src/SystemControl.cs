@@ -928,7 +928,7 @@ public class SystemControl : MonoBehaviour
 			string distance = bracketStart+"_"+bracketEnd +"_"+eatDrugCount.ToString();
 
 			AndroidPlugin.logEventData(LogEvent.DieDistance, distance );
-			AndroidPlugin.logEventData(LogEvent.DieDistance2, GetCurrentMeterDistanceForStatics().ToString() );
+			AndroidPlugin.logEventData(LogEvent.DieDistance2, bracketEnd.ToString() );
         }
     }
 
